@@ -1,5 +1,4 @@
 using UnityEngine;
-using CnControls;
 using UnityEngine.SceneManagement;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CnControls;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -94,7 +93,7 @@ public class FinishLine : MonoBehaviour
             // time.
             if (!finishtext.activeSelf && !levelcomptobj.activeSelf)
             {
-                if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrival)
+                if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrivial)
                 {
                     GetComponent<MeshRenderer>().enabled = false;
                     finishtext.SetActive(true);
@@ -168,7 +167,7 @@ public class FinishLine : MonoBehaviour
             PlayerPrefs.SetFloat("TDistance", (PlayerPrefs.GetFloat("TDistance") + LevelManager.StaticInstance.LevelDist));
             LevelManager.StaticInstance.toHideControllMenu();
             LevelManager.StaticInstance.LevelCompleteMenu();
-            if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrival)
+            if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrivial)
             {
                 ArrivalFinished();
             }
@@ -466,7 +465,7 @@ public class FinishLine : MonoBehaviour
         {
             StarCounter = 0;
         }
-        if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrival)
+        if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrivial)
         {
             // Overwrites this level's stored stars with this run's count.
             PlayerPrefs.SetInt("LevelStarAR" + PlayerPrefs.GetInt("ArrivalLevelID").ToString(), StarCounter);
