@@ -270,6 +270,7 @@ public class LevelManager : MonoBehaviour
                 playerCar.rotation = Quaternion.Euler(PlayerPosParking[PlayerPrefs.GetInt("ParkingLevelID")].eulerAngles.x, PlayerPosParking[PlayerPrefs.GetInt("ParkingLevelID")].eulerAngles.y, PlayerPosParking[PlayerPrefs.GetInt("ParkingLevelID")].eulerAngles.z);
             }
         }
+        LevelDist = Vector3.Distance(playerCar.position, targetPosition);
 
         finishlineObj = FindObjectOfType<FinishLine>();
 
@@ -538,8 +539,8 @@ public class LevelManager : MonoBehaviour
 
         }
 
-        // Undoes the pause, but AudioListener.volume set to 0 by PauseMenu1 is not restored here.
         AudioListener.pause = false;
+        AudioListener.volume = 1;
         SoundController.Static.PlayButtonClickSound();
     }
     public void ReadytoStartMenu()
