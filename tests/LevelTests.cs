@@ -67,7 +67,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void ClockCountsAndTheTimeOutFailsTheLevel()
+    public void ClockCountsTheTimeOutFailsOnceAndResumingAddsFifteenSeconds()
     {
         LevelManager level = Level(1, "ArrivalLevelID", 0);
         level.ReadytoStartMenu();
@@ -83,39 +83,25 @@ public class LevelTests : Play
         Assert.True(level.playerCar.GetComponent<Rigidbody>().isKinematic);
         Assert.False(level.MinimapObj.activeSelf);
         Assert.True(level.crashResumeBtn.activeSelf);
+        AudioListener.volume = 1;
+        Seconds(1);
+        Assert.Equal(1, AudioListener.volume);
+
+        level.ResumeCrashedMenu();
+        Assert.Equal(18, finish.bestSec);
+        Assert.False(level.levFailedObj.activeSelf);
+        Assert.False(level.playerCar.GetComponent<Rigidbody>().isKinematic);
+        Seconds(10);
+        Assert.False(level.levFailedObj.activeSelf);
+        Seconds(5);
+        Assert.True(level.levFailedObj.activeSelf);
+        Assert.False(level.crashResumeBtn.activeSelf);
 
         finish.minutes = 1;
         finish.seconds = 0;
         finish.TimeDown();
         Assert.Equal(0, finish.minutes);
         Assert.Equal(59, finish.seconds);
-    }
-
-    [Fact]
-    public void TimeOutFailsOnceAndResumingAddsFifteenSeconds()
-    {
-        LevelManager level = Level(1, "ArrivalLevelID", 0);
-        level.ReadytoStartMenu();
-        FinishLine finish = level.finishlineObj;
-        finish.bestMin = 0;
-        finish.bestSec = 1;
-        Seconds(1.5f);
-        Assert.True(level.levFailedObj.activeSelf);
-        AudioListener.volume = 1;
-        Seconds(1);
-        Assert.Equal(1, AudioListener.volume);
-
-        level.ResumeCrashedMenu();
-        Assert.Equal(16, finish.bestSec);
-        Assert.False(level.levFailedObj.activeSelf);
-        Assert.False(level.playerCar.GetComponent<Rigidbody>().isKinematic);
-        Assert.Equal(1, AudioListener.volume);
-        Seconds(10);
-        Assert.False(level.levFailedObj.activeSelf);
-
-        Seconds(6);
-        Assert.True(level.levFailedObj.activeSelf);
-        Assert.False(level.crashResumeBtn.activeSelf);
     }
 
     [Fact]
