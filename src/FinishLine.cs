@@ -328,11 +328,11 @@ public class FinishLine : MonoBehaviour
     {
         if (LevelManager.StaticInstance.isReadytoGo && !finishtext.activeSelf && !levelcomptobj.activeSelf && !LevelManager.StaticInstance.isAdsOpened)
         {
-            // Seconds wrap to 0 once they reach 59 and carry into minutes; no frame time is added
-            // on the wrapping frame.
-            if (seconds >= 59)
+            // Seconds carry into minutes once they reach 60, keeping the overflow and this frame's
+            // time.
+            if (seconds >= 60)
             {
-                seconds = 0;
+                seconds += Time.deltaTime - 60;
                 minutes++;
                 _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
                     _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
@@ -366,8 +366,8 @@ public class FinishLine : MonoBehaviour
                 {
                     conttxt = (Mathf.FloorToInt(miliseconds)).ToString();
                 }
-                // The "00" format rounds floats, so 58.7 seconds shows as 59.
-                _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
+                // Seconds are floored, so 59.7 seconds shows as 59.
+                _text.text = string.Format("{0:00}:{1:00}", minutes, Mathf.Floor(seconds));
                     _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
             }
             // The counter runs down from 60 at 500 per second, so it restarts about every 0.12 s.
@@ -491,7 +491,5 @@ public class FinishLine : MonoBehaviour
                 PlayerPrefs.SetInt("ParkingLevelNum", PlayerPrefs.GetInt("ParkingLevelNum") + 1);
             }
         }
-        // Mutes all audio on completion; only ResumeMenu sets the volume back to 1.
-        AudioListener.volume = 0;
     }
 }

@@ -517,8 +517,10 @@ public class LevelManager : MonoBehaviour
             PlayerPrefs.SetFloat("TimeSpend", PlayerPrefs.GetFloat("TimeSpend") + (Time.time - startTime));
         }
 
-        // Loads build index 0 synchronously. timeScale was reset above so the next scene is not
-        // frozen after a pause.
+        // Loads build index 0 synchronously. timeScale was reset above and the sound is reset
+        // here, so the next scene is not frozen or silent after a pause.
+        AudioListener.pause = false;
+        AudioListener.volume = 1;
         SceneManager.LoadScene(0);
     }
 
@@ -775,7 +777,7 @@ public class LevelManager : MonoBehaviour
         }
 
         // finishTXT needs at least 5 entries: time, best time, reward, bonus and total.
-        finishTXT[0].text = System.String.Format("{0:00}:{1:00}", finishlineObj.minutes, finishlineObj.seconds);
+        finishTXT[0].text = System.String.Format("{0:00}:{1:00}", finishlineObj.minutes, Mathf.Floor(finishlineObj.seconds));
         finishTXT[1].text = System.String.Format("{0:00}:{1:00}", finishlineObj.bestMin, finishlineObj.bestSec);
 
 

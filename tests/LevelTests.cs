@@ -104,6 +104,24 @@ public class LevelTests : Play
     }
 
     [Fact]
+    public void ClockCountsSixtySecondsToTheMinute()
+    {
+        LevelManager level = Level(1, "ArrivalLevelID", 0);
+        level.ReadytoStartMenu();
+        FinishLine finish = level.finishlineObj;
+        finish.bestMin = 5;
+        Seconds(59.7f);
+        Assert.Equal("00:59", finish._text.text);
+        Seconds(30.3f);
+        Assert.Equal(1, finish.minutes);
+        Assert.Equal(30, finish.seconds, 1);
+        finish.seconds = 59.7f;
+        Contact(finish, level);
+        Seconds(2.5f);
+        Assert.Equal("01:59", level.finishTXT[0].text);
+    }
+
+    [Fact]
     public void ClockStandsStillUntilTheHelpIsClosedAndWhilePaused()
     {
         LevelManager level = Level(1, "ArrivalLevelID", 0);

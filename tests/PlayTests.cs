@@ -95,6 +95,7 @@ public class PlayTests : Play
         Assert.Equal(2, PlayerPrefs.GetInt("ArrivalLevelNum"));
         Assert.Equal(2000, PlayerPrefs.GetInt("Tcoins"));
         Assert.Equal(500, PlayerPrefs.GetFloat("TDistance"));
+        Assert.Equal(1, AudioListener.volume);
     }
 
     [Fact]
@@ -184,6 +185,8 @@ public class PlayTests : Play
         level.BacktoHome();
         Assert.Equal(1, Time.timeScale);
         Assert.False(PlayerPrefs.HasKey("TimeSpend"));
+        Assert.False(AudioListener.pause);
+        Assert.Equal(1, AudioListener.volume);
     }
 
     [Fact]
