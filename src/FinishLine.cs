@@ -284,23 +284,20 @@ public class FinishLine : MonoBehaviour
    /// </summary>
    string ReadBestTime()
     {
-        float m = 0f;
-        float s = 0f;
-        m = PlayerPrefs.GetFloat("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID").ToString());
-        s =  PlayerPrefs.GetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID").ToString());
+        float m = PlayerPrefs.GetFloat("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID").ToString());
+        float s = PlayerPrefs.GetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID").ToString());
         string mintext=m.ToString();
-        string sectxt = (Mathf.Floor(s)).ToString();
+        string sectxt = Mathf.Floor(s).ToString();
         if(m<10){
             mintext = "0"+m.ToString();
         }
         if(s<10){
-            sectxt = "0"+(Mathf.Floor(s)).ToString();
+            sectxt = "0"+Mathf.Floor(s).ToString();
         }
-        string Btxt = "Best Time       : " + mintext + ":" + sectxt;
-        return Btxt;
+        return "Best Time       : " + mintext + ":" + sectxt;
     }
 
-    string ReadCurrentTIme()
+    string ReadCurrentTime()
     {
         string mintext;
         string sectxt;
@@ -311,14 +308,13 @@ public class FinishLine : MonoBehaviour
         }
         if (seconds < 10)
         {
-            sectxt = "0" + (Mathf.FloorToInt(seconds)).ToString();
+            sectxt = "0" + Mathf.FloorToInt(seconds).ToString();
         }
         else
         {
-            sectxt = (Mathf.FloorToInt(seconds)).ToString();
+            sectxt = Mathf.FloorToInt(seconds).ToString();
         }
-        string Ctxt = "CurrentTime : " + mintext + ":" + sectxt ;
-        return Ctxt;
+        return "CurrentTime : " + mintext + ":" + sectxt;
     }
 
     /// <summary>
@@ -340,32 +336,6 @@ public class FinishLine : MonoBehaviour
             else
             {
                 seconds += Time.deltaTime;
-                string mintext;
-                if (minutes < 10)
-                {
-                    mintext = "0" + minutes.ToString();
-                }
-                else
-                {
-                    mintext = minutes.ToString();
-                }
-                string sectxt, conttxt;
-                if (seconds < 10)
-                {
-                    sectxt = "0" + (Mathf.FloorToInt(seconds)).ToString();
-                }
-                else
-                {
-                    sectxt = (Mathf.FloorToInt(seconds)).ToString();
-                }
-                if (miliseconds < 10)
-                {
-                    conttxt = "0" + (Mathf.FloorToInt(miliseconds)).ToString();
-                }
-                else
-                {
-                    conttxt = (Mathf.FloorToInt(miliseconds)).ToString();
-                }
                 // Seconds are floored, so 59.7 seconds shows as 59.
                 _text.text = string.Format("{0:00}:{1:00}", minutes, Mathf.Floor(seconds));
                     _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
@@ -405,32 +375,6 @@ public class FinishLine : MonoBehaviour
             else
             {
                 seconds -= Time.deltaTime;
-                string mintext;
-                if (minutes < 10)
-                {
-                    mintext = "0" + minutes.ToString();
-                }
-                else
-                {
-                    mintext = minutes.ToString();
-                }
-                string sectxt, conttxt;
-                if (seconds < 10)
-                {
-                    sectxt = "0" + (Mathf.FloorToInt(seconds)).ToString();
-                }
-                else
-                {
-                    sectxt = (Mathf.FloorToInt(seconds)).ToString();
-                }
-                if (miliseconds < 10)
-                {
-                    conttxt = "0" + (Mathf.FloorToInt(miliseconds)).ToString();
-                }
-                else
-                {
-                    conttxt = (Mathf.FloorToInt(miliseconds)).ToString();
-                }
                 _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
                     _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
             }
