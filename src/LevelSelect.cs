@@ -117,7 +117,7 @@ public class LevelSelect : MonoBehaviour
                 TempSeconds = "0" + Mathf.Floor(sec).ToString();
             }
 
-            ArrivalbestTime[i].text = (TempMinute + ":" + TempSeconds).ToString();
+            ArrivalbestTime[i].text = TempMinute + ":" + TempSeconds;
         }
 
         temp2 = PlayerPrefs.GetInt("CkPointLevelNum");
@@ -167,7 +167,7 @@ public class LevelSelect : MonoBehaviour
                 TempSeconds = "0" + Mathf.Floor(sec).ToString();
             }
 
-            CkPointTime[i].text = (TempMinute + ":" + TempSeconds).ToString();
+            CkPointTime[i].text = TempMinute + ":" + TempSeconds;
         }
 
         temp3 = PlayerPrefs.GetInt("ParkingLevelNum");
@@ -218,7 +218,7 @@ public class LevelSelect : MonoBehaviour
                 TempSeconds = "0" + Mathf.Floor(sec).ToString();
             }
 
-            ParkingbestTime[i].text = (TempMinute + ":" + TempSeconds).ToString();
+            ParkingbestTime[i].text = TempMinute + ":" + TempSeconds;
         }
     }
 
