@@ -288,7 +288,7 @@ public class LevelManager : MonoBehaviour
        
 
         int arlev = PlayerPrefs.GetInt("ArrivalLevelNum");
-        int ckpiontlev = PlayerPrefs.GetInt("CkPointLevelNum");
+        int ckpointlev = PlayerPrefs.GetInt("CkPointLevelNum");
         int parkinglev = PlayerPrefs.GetInt("ParkingLevelNum");
         StarCtr = 0;
         // StarCtr counts levels with exactly 3 stars in each mode's range of numbered levels.
@@ -301,7 +301,7 @@ public class LevelManager : MonoBehaviour
                 StarCtr++;
             }
         }
-        for (int i = 0; i < ckpiontlev; i++)
+        for (int i = 0; i < ckpointlev; i++)
         {
             if (PlayerPrefs.GetInt("LevelStarCK" + i) == 3)
             {
@@ -485,7 +485,7 @@ public class LevelManager : MonoBehaviour
         for (int i = 0; i < carAIZone1.Length; i++)
         {
 
-            float dist = Vector3.Distance((playerCar.transform).position, carAIZone1[i].transform.position);
+            float dist = Vector3.Distance(playerCar.position, carAIZone1[i].transform.position);
             // AI cars 400 units or more from the player are disabled and come back when the player
             // gets closer. This is checked every frame.
             if (dist >= 400)
