@@ -68,9 +68,7 @@ public class CheckPointSR : MonoBehaviour
                     }
                 }
             }else if(!ischecked){
-                if(!ischecked){
-                        SoundController.Static.playOnCheckPointSound();
-                    }
+                SoundController.Static.playOnCheckPointSound();
                 ischecked = true;
                 GetComponent<MeshRenderer>().enabled = false;
                 transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
